@@ -37,3 +37,11 @@ struct KeyboardState
 
 	public IntPtr ExtraInfo;	//	[In, Out]	Points to additional data that is associated with this message.
 }
+
+/// <summary>
+/// The native flags DWORD (LLKHF_*); no bit of it is read here, it only keeps KeyboardState's layout.
+/// </summary>
+[Flags]
+enum KeyboardStateFlag
+{
+}
