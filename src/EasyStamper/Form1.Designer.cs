@@ -44,6 +44,9 @@ namespace EasyStamper
             this.numFluct = new NumericUpDown();
             this.textSVG = new TextBox();
             this.webPreview = new WebBrowser();
+            this.labelHotKey = new Label();
+            this.comboModKey = new ComboBox();
+            this.comboHotKey = new ComboBox();
             this.buttonSave = new Button();
             this.buttonRevert = new Button();
             this.SuspendLayout();
@@ -127,6 +130,23 @@ namespace EasyStamper
             this.webPreview.Location = new Point(330, 12);
             this.webPreview.Size = new Size(292, 414);
 
+            this.labelHotKey.AutoSize = true;
+            this.labelHotKey.Location = new Point(12, 442);
+            this.labelHotKey.Text = "ホットキー";
+
+            this.comboModKey.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboModKey.Items.AddRange(new object[] {
+            "Ctrl + Shift",
+            "Alt + Shift",
+            "Ctrl + Alt",
+            "Ctrl + Alt + Shift"});
+            this.comboModKey.Location = new Point(84, 439);
+            this.comboModKey.Size = new Size(130, 20);
+
+            this.comboHotKey.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboHotKey.Location = new Point(220, 439);
+            this.comboHotKey.Size = new Size(50, 20);
+
             this.buttonSave.Location = new Point(466, 437);
             this.buttonSave.Size = new Size(75, 23);
             this.buttonSave.Text = "保存";
@@ -144,6 +164,9 @@ namespace EasyStamper
             this.ClientSize = new Size(634, 472);
             this.Controls.Add(this.buttonRevert);
             this.Controls.Add(this.buttonSave);
+            this.Controls.Add(this.comboHotKey);
+            this.Controls.Add(this.comboModKey);
+            this.Controls.Add(this.labelHotKey);
             this.Controls.Add(this.webPreview);
             this.Controls.Add(this.textSVG);
             this.Controls.Add(this.numFluct);
@@ -165,6 +188,7 @@ namespace EasyStamper
             this.MaximizeBox = false;
             this.Text = "EasyStamper";
             this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
+            this.Load += new EventHandler(this.Form1_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -189,6 +213,9 @@ namespace EasyStamper
         private NumericUpDown numFluct;
         private TextBox textSVG;
         private WebBrowser webPreview;
+        private Label labelHotKey;
+        private ComboBox comboModKey;
+        private ComboBox comboHotKey;
         internal Button buttonSave;
         internal Button buttonRevert;
     }

@@ -1,5 +1,8 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 
 using EasyStamper.Properties;
@@ -13,24 +16,36 @@ namespace EasyStamper
         /// </summary>
         private int shown = -1;
 
+        private const int WM_HOTKEY = 0x0312;
+
+        /// <summary>
+        /// ホットキーの後、次の 1～8 キーでスロットを選ぶ間 true
+        /// </summary>
+        private volatile bool armed;
+
+        private KeyboardHook keyboardHook;
+
         public Form1()
         {
             InitializeComponent();
             this.Icon = Resources.Stamp;
+            comboHotKey.Items.AddRange("ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789".Cast<object>().ToArray());
             //前回のウィンドウ位置を復元 ("0, 0, 0, 0" は未保存)
             if (Settings.Default.Bounds != Rectangle.Empty)
             {
                 this.StartPosition = FormStartPosition.Manual;
                 this.Bounds = Settings.Default.Bounds;
             }
-            ShowSelectors();
+            ShowConfig();
         }
 
         /// <summary>
-        /// スロット一覧を作り直し、選択中のスロットを表示し直す
+        /// ホットキーとスロット一覧を表示し直す (選択中のスロットはそのまま)
         /// </summary>
-        private void ShowSelectors()
+        private void ShowConfig()
         {
+            comboModKey.SelectedIndex = Program.ModKey;
+            comboHotKey.SelectedItem = Program.HotKey;
             int index = Math.Max(comboSelector.SelectedIndex, 0);
             shown = -1;
             comboSelector.Items.Clear();
@@ -83,19 +98,85 @@ namespace EasyStamper
 
         private void buttonSave_Click(object sender, EventArgs e)
         {
+            int modkey = comboModKey.SelectedIndex;
+            char hotkey = (char)comboHotKey.SelectedItem;
+            if (modkey != Program.ModKey || hotkey != Program.HotKey)
+            {
+                if (Program.CheckHotKey(this.Handle, modkey, hotkey))
+                {
+                    Program.ChangeHotKey(this.Handle, modkey, hotkey);
+                    Program.ModKey = modkey;
+                    Program.HotKey = hotkey;
+                }
+                else
+                {
+                    MessageBox.Show("HotKeyの組み合わせは、既に他のアプリで使用されています。");
+                }
+            }
             StoreSelector();
             Program.SaveConfig();
-            ShowSelectors();
+            ShowConfig();
         }
 
         private void buttonRevert_Click(object sender, EventArgs e)
         {
             Program.LoadConfig();
-            ShowSelectors();
+            ShowConfig();
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            Program.RegistHotKey(this.Handle);
+            keyboardHook = new KeyboardHook();
+            keyboardHook.KeyboardHooked += keyboardHook_KeyboardHooked;
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WM_HOTKEY && (int)m.WParam == Program.HOTKEY_ID)
+                armed = true;
+            base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// フック用スレッドから呼ばれるので、選んだスロットの処理は UI スレッドへ回してすぐ戻る
+        /// </summary>
+        private void keyboardHook_KeyboardHooked(object sender, KeyboardHookedEventArgs e)
+        {
+            if (!armed || e.UpDown != KeyboardUpDown.Down)
+                return;
+            int index = (e.KeyCode >= Keys.D1 && e.KeyCode <= Keys.D8) ? e.KeyCode - Keys.D1
+                : (e.KeyCode >= Keys.NumPad1 && e.KeyCode <= Keys.NumPad8) ? e.KeyCode - Keys.NumPad1 : -1;
+            if (index >= 0)
+            {
+                armed = false;
+                e.Cancel = true;
+                BeginInvoke((Action)(() => CopyStamp(Program.Selector[index])));
+            }
+            else if (e.KeyCode == Keys.Escape)
+            {
+                armed = false;
+            }
+        }
+
+        /// <summary>
+        /// 印影を SVG とテキストでクリップボードへ (無効なスロットなら何もしない)
+        /// </summary>
+        private void CopyStamp(Selector selector)
+        {
+            string stamp = selector.IsValid ? selector.Stamp : null;
+            if (stamp == null)
+                return;
+            DataObject data = new DataObject();
+            data.SetData("image/svg+xml", new MemoryStream(Encoding.UTF8.GetBytes(stamp)));
+            data.SetText(stamp);
+            Clipboard.SetDataObject(data, true);
         }
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
+            Program.UnregistHotKey(this.Handle);
+            keyboardHook.Dispose();
             Settings.Default.Bounds = (this.WindowState == FormWindowState.Normal) ? this.Bounds : this.RestoreBounds;
             Settings.Default.Save();
         }
