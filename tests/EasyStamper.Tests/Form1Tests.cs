@@ -13,6 +13,7 @@ namespace EasyStamper.Tests
                 form.Show();
                 form.textTitle.Text = "検印";
                 form.buttonSave.PerformClick();
+                form.Close();
             }
             Program.Selector = null;
 
@@ -32,6 +33,7 @@ namespace EasyStamper.Tests
                 form.buttonRevert.PerformClick();
 
                 Assert.Equal("", form.textTitle.Text);
+                form.Close();
             }
         }
     }

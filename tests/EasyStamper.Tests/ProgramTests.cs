@@ -10,15 +10,17 @@ namespace EasyStamper.Tests
 {
     public class ProgramTests
     {
-        private const string Template = "<svg xmlns=\"http://www.w3.org/2000/svg\" version=\"1.1\" width=\"120\" height=\"120\">"
+        internal const string Template = "<svg xmlns=\"http://www.w3.org/2000/svg\" version=\"1.1\" width=\"120\" height=\"120\">"
             + "<rect x=\"0\" y=\"0\" width=\"120\" height=\"120\" fill=\"#FFFFFF\"/>"
             + "<g><circle cx=\"60\" cy=\"60\" r=\"55\" fill=\"none\" stroke=\"red\"/><text x=\"60\" y=\"66\">'00.00.00</text></g></svg>";
 
         /// <summary>
-        /// Program.Main と同じく 8 スロットを作って保存する
+        /// Program.Main と同じく 8 スロットを作り、ホットキー Ctrl+Alt+H と共に保存する
         /// </summary>
         internal static void Seed()
         {
+            Program.ModKey = 2;
+            Program.HotKey = 'H';
             Program.Selector = Enumerable.Range(1, 8).Select(i => new Selector(i)).ToArray();
             Program.SaveConfig();
         }
