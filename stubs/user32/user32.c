@@ -16,6 +16,7 @@
 #include <pthread.h>
 #include <stdint.h>
 #include <stdlib.h>
+#include <unistd.h>
 
 #define WM_HOTKEY 0x0312
 #define WM_KEYDOWN 0x0100
@@ -26,7 +27,7 @@
 typedef struct { Window hwnd; int id; unsigned mods, vk, state; KeyCode code; } HotKey;
 typedef struct { uint32_t vkCode, scanCode, flags, time; uintptr_t dwExtraInfo; } KBDLLHOOKSTRUCT;
 typedef intptr_t (*HOOKPROC)(int code, uintptr_t wparam, KBDLLHOOKSTRUCT *lparam);
-typedef struct { HOOKPROC proc; Display *ctrl, *data; XRecordContext context; pthread_t thread; unsigned char vk[256]; } Hook;
+typedef struct { HOOKPROC proc; Display *ctrl, *data; XRecordContext context; pthread_t thread; volatile int done; unsigned char vk[256]; } Hook;
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static Display *display;
@@ -164,6 +165,7 @@ static void on_record(XPointer closure, XRecordInterceptData *data)
 static void *record_loop(void *hook)
 {
     XRecordEnableContext(((Hook *)hook)->data, ((Hook *)hook)->context, on_record, hook);
+    ((Hook *)hook)->done = 1;
     return NULL;
 }
 
@@ -204,8 +206,12 @@ intptr_t CallNextHookEx(void *hook, int code, uintptr_t wparam, KBDLLHOOKSTRUCT 
 int UnhookWindowsHookEx(void *handle)
 {
     Hook *hook = handle;
-    XRecordDisableContext(hook->ctrl, hook->context);
-    XSync(hook->ctrl, False);
+    /* a disable that reaches the server before the thread's enable is lost: repeat it */
+    while (!hook->done) {
+        XRecordDisableContext(hook->ctrl, hook->context);
+        XSync(hook->ctrl, False);
+        usleep(10000);
+    }
     pthread_join(hook->thread, NULL);
     XRecordFreeContext(hook->ctrl, hook->context);
     XCloseDisplay(hook->data);
