@@ -242,21 +242,21 @@ namespace EasyStamper
                 for (; c > 0; c--) rand.NextDouble();
 
                 double scale = StampSize.Width / TemplateSize.Width;
-                double width0 = double.Parse(w);
-                double height0 = double.Parse(h);
+                double width0 = double.Parse(w, System.Globalization.CultureInfo.InvariantCulture);
+                double height0 = double.Parse(h, System.Globalization.CultureInfo.InvariantCulture);
                 double angle = (2.0 * rand.NextDouble() - 1.0) * Angle;
                 // Circle stamps fit the larger template side, others fit the diagonal so any
                 // rotation stays inside. Example: 120x120 at scale 0.15 gives 18 for a circle,
                 // about 25.46 for a square.
                 double pw = this.rounding((((int)Type == (int)StampType.Circle) ? Math.Max(width0, height0) : Math.Sqrt(width0 * width0 + height0 * height0)) * scale);
-                svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<svg\s+[^>]*width="")([\d\.]+)(?="")", $"{pw}");   //width!  = stamp size
-                svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<svg\s+[^>]*height="")([\d\.]+)(?="")", $"{pw}");  //height = stamp size
+                svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<svg\s+[^>]*width="")([\d\.]+)(?="")", pw.ToString(System.Globalization.CultureInfo.InvariantCulture));   //width!  = stamp size
+                svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<svg\s+[^>]*height="")([\d\.]+)(?="")", pw.ToString(System.Globalization.CultureInfo.InvariantCulture));  //height = stamp size
                 //ijk m00 m01 m10 m11 m20 m21
                 //0 0 1 1 0 0
                 //scale() → (x*m00+y*m10+m20, x*m01+y*m11+m21)
                 //translate() → (x*1+y*0+0, x*0+y*1+0) = (x, y)
                 //rotate() → (x*cosA+y*sinA, -x*sinA+y*cosA)
-                svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<g\b[^>]*)>", $" transform=\"scale({scale:0.#####}) translate({(pw / scale - width0) / 2:0.#####},{(pw / scale - height0) / 2:0.#####}) rotate({angle:0.#####},{width0 / 2:0.#####},{height0 / 2:0.#####})\">");   //transform setting
+                svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<g\b[^>]*)>", FormattableString.Invariant($" transform=\"scale({scale:0.#####}) translate({(pw / scale - width0) / 2:0.#####},{(pw / scale - height0) / 2:0.#####}) rotate({angle:0.#####},{width0 / 2:0.#####},{height0 / 2:0.#####})\">"));   //transform setting
                 if (!string.IsNullOrEmpty(d)) //date stamp
                 {
                     //日付印の場合、規則的なズレを抑制する
@@ -268,7 +268,7 @@ namespace EasyStamper
                     double v6 = fluction(rand, height0);
                     // Nine y offsets for the nine characters of 'yy.MM.dd; pairs share one value
                     // so the jitter is not regular per glyph.
-                    svgText = System.Text.RegularExpressions.Regex.Replace(svgText, d, $"<tspan y=\"{string.Format("{0},{0},{1},{1},{2},{3},{3},{4},{5}", v1, v2, v3, v4, v5, v6)}\">'{System.DateTime.Today:yy.MM.dd}</tspan>");
+                    svgText = System.Text.RegularExpressions.Regex.Replace(svgText, d, $"<tspan y=\"{string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{0},{1},{1},{2},{3},{3},{4},{5}", v1, v2, v3, v4, v5, v6)}\">'{System.DateTime.Today:yy.MM.dd}</tspan>");
                 }
 
                 //Stamp Transparant support temporary

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using EasyStamper;
 using Xunit;
@@ -47,15 +48,19 @@ namespace EasyStamper.Tests
         [Theory]
         [InlineData(StampType.Circle, "18", "translate(0,0)")]
         [InlineData(StampType.Square, "25.45585", "translate(24.85283,24.85283)")]
-        public void Stamp_scales_tilts_and_dates_the_template(StampType type, string size, string translate)
+        [InlineData(StampType.Square, "25.45585", "translate(24.85283,24.85283)", "de-DE")]
+        public void Stamp_scales_tilts_and_dates_the_template(StampType type, string size, string translate, string culture = "")
         {
             Selector selector = new Selector(1) { Title = "日付印", Type = type, SVG = Template };
+            CultureInfo current = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
 
             string stamp = selector.Stamp;
+            CultureInfo.CurrentCulture = current;
 
             Assert.Contains($"width=\"{size}\" height=\"{size}\"", stamp);
             Assert.Matches($@"<g transform=""scale\(0\.15\) {translate.Replace("(", @"\(").Replace(")", @"\)")} rotate\(-?[\d.]+,60,60\)"">", stamp);
-            Assert.Contains($"'{DateTime.Today:yy.MM.dd}</tspan>", stamp);
+            Assert.Matches($@"<tspan y=""([-\d.E]+,){{8}}[-\d.E]+"">'{DateTime.Today:yy.MM.dd}</tspan>", stamp);
             Assert.DoesNotContain("'00.00.00", stamp);
             Assert.DoesNotContain("#FFFFFF", stamp);
         }
