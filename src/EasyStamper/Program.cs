@@ -150,12 +150,12 @@ namespace EasyStamper
                     //設定ファイルから設定XMLをデフォルト値として読み出す
                     if (String.IsNullOrEmpty(Settings.Default.Selector))
                     {
-                        Selector[] Selector = new Selector[8];
+                        Selector[] selectors = new Selector[8];
                         for (int i = 0; i < 8; i++)
                         {
-                            Selector[i] = new Selector(i + 1);
+                            selectors[i] = new Selector(i + 1);
                         }
-                        Settings.Default.Selector = Selector.Serialize();
+                        Settings.Default.Selector = selectors.Serialize();
                         //デフォルト設定として保存
                         Settings.Default.Save();
                     }
