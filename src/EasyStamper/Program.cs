@@ -248,7 +248,7 @@ namespace EasyStamper
                 // Circle stamps fit the larger template side, others fit the diagonal so any
                 // rotation stays inside. Example: 120x120 at scale 0.15 gives 18 for a circle,
                 // about 25.46 for a square.
-                double pw = this.rounding((((int)Type == (int)StampType.Circle) ? Math.Max(width0, height0) : Math.Sqrt(width0 * width0 + height0 * height0)) * scale);
+                double pw = this.rounding(((Type == StampType.Circle) ? Math.Max(width0, height0) : Math.Sqrt(width0 * width0 + height0 * height0)) * scale);
                 svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<svg\s+[^>]*width="")([\d\.]+)(?="")", pw.ToString(System.Globalization.CultureInfo.InvariantCulture));   //width!  = stamp size
                 svgText = System.Text.RegularExpressions.Regex.Replace(svgText, @"(?<=<svg\s+[^>]*height="")([\d\.]+)(?="")", pw.ToString(System.Globalization.CultureInfo.InvariantCulture));  //height = stamp size
                 //ijk m00 m01 m10 m11 m20 m21
